@@ -474,7 +474,15 @@ namespace selrotec
 
         private void button1_Click(object sender, EventArgs e)
         {
-            Process.Start("https://downloads.example/testkit_release/");
+            open_url("https://downloads.example/testkit_release/");
+        }
+
+        private void open_url(string url)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start("xdg-open", url);
+            else
+                Process.Start(url);
         }
 
         private void pictureBox_encode_Click(object sender, EventArgs e)
@@ -489,7 +497,7 @@ namespace selrotec
         private void button_download_firmware_Click(object sender, EventArgs e)
         {
             FlexibleMessageBox.Show("Select the firmware file and Press the \"Download\" Button at Browser", "Download Firmware");
-            Process.Start("https://downloads.example/testkit_release/firmware");
+            open_url("https://downloads.example/testkit_release/firmware");
         }
 
         private void button_read_flash_Click(object sender, EventArgs e)
@@ -501,6 +509,8 @@ namespace selrotec
             {
                 toolStripProgressBar1.Value = (int)i;
                 WeActReadFlash(flash_address + i * 64);
+                for (int timeout = 0; isReceived == false && timeout < 5000; timeout++)
+                    Thread.Sleep(1);
                 if ((i % 32) == 0)
                     Application.DoEvents();
                 for (UInt32 j = 0; j < 64 / 16; j++)
