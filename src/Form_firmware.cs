@@ -308,7 +308,7 @@ namespace selrotec
             }
         }
 
-        private void updadte_firmware()
+        private void update_firmware()
         {
             if (load_bin_file() == false)
             {
@@ -391,7 +391,7 @@ namespace selrotec
         private void button_firmware_update_Click(object sender, EventArgs e)
         {
             disable_controls();
-            updadte_firmware();
+            update_firmware();
             enable_controls();
         }
 
