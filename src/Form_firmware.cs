@@ -472,7 +472,7 @@ namespace selrotec
             motor_board.DisConnect();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void button_browser_Click(object sender, EventArgs e)
         {
             open_url("https://downloads.example/testkit_release/");
         }
@@ -680,7 +680,7 @@ namespace selrotec
             this.button_browser.Size = new System.Drawing.Size(138, 136);
             this.button_browser.TabIndex = 0;
             this.button_browser.UseVisualStyleBackColor = true;
-            this.button_browser.Click += new System.EventHandler(this.button1_Click);
+            this.button_browser.Click += new System.EventHandler(this.button_browser_Click);
             // 
             // tabPage_debug
             // 
