@@ -83,7 +83,6 @@ namespace selrotec
 
             string assemblyVersion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
             string fileVersion = FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location).FileVersion;
-            string productVersion = FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location).ProductVersion;
             this.Text = "DORBENO Firmware Update Tool    Ver." + fileVersion + " Build:" + assemblyVersion;
             console_print_line(this.Text);
             console_print_line("Build Version:" + assemblyVersion);
